@@ -7,7 +7,6 @@ using NinjaTrader.Data;
 using NinjaTrader.Gui;
 using NinjaTrader.Gui.Chart;
 using NinjaTrader.NinjaScript;
-using NinjaTrader.Gui.Serialize;
 using NinjaTrader.NinjaScript.DrawingTools;
 
 

@@ -1,5 +1,6 @@
 #region Using declarations
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Windows.Media;
 using System.Xml.Serialization;
@@ -59,5 +60,26 @@ namespace NinjaTrader.NinjaScript.Indicators
 		public int Period
 		{ get; set; }
 		#endregion
+	}
+
+	public partial class Indicator
+	{
+		private readonly Dictionary<Tuple<int, Series<double>>, EMA> cacheEMA = new Dictionary<Tuple<int, Series<double>>, EMA>();
+
+		/// <summary>
+		/// The EMA with this period over the current Input. It is made once for each period and
+		/// input, so a repeated call returns the same instance.
+		/// </summary>
+		public EMA EMA(int period)
+		{
+			Tuple<int, Series<double>> key = Tuple.Create(period, Input);
+			EMA ema;
+			if (!cacheEMA.TryGetValue(key, out ema))
+			{
+				cacheEMA[key] = ema = new EMA { Period = period };
+				ema.SetInput(Input);
+			}
+			return ema;
+		}
 	}
 }

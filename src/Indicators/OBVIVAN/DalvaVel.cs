@@ -115,12 +115,13 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 				// computed on minute closes.
 				AddDataSeries(BarsPeriodType.Minute, 1);
 				// The strokes are set again here so that property values edited by the user
-				// replace the ones built in SetDefaults.
+				// replace the ones built in SetDefaults. A line that is switched off is drawn
+				// transparent. Its values are still computed, because the alerts read them.
 				Plots[0].Width = nFoundationLineWidth;
-				Plots[0].Brush = pFoundationLineColor;
+				Plots[0].Brush = bShowFoundationLIne ? pFoundationLineColor : Brushes.Transparent;
 				Plots[0].DashStyleHelper = eFoundationLineStyle;
 				Plots[1].Width = nInstitutionLineWidth;
-				Plots[1].Brush = pInstitutionLineColor;
+				Plots[1].Brush = bDisplayInstitutionLine ? pInstitutionLineColor : Brushes.Transparent;
 				Plots[1].DashStyleHelper = eInstitutionLineStyle;
 
 				Name = "";
