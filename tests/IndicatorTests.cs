@@ -80,9 +80,9 @@ public class IndicatorTests
 		Assert.Same(Brushes.Yellow, dalva.BarBrushes.GetValueAt(3));
 		Assert.Same(Brushes.White, dalva.BarBrushes.GetValueAt(4));
 		Assert.Equal(103.25, dalva.DrawObjects["Dot3"].Anchors[0].Price);
-		Assert.Same(Brushes.Yellow, dalva.DrawObjects["Dot3"].Brush);
+		Assert.Same(Brushes.AliceBlue, dalva.DrawObjects["Dot3"].Brush);
 		Assert.Equal(101.75, dalva.DrawObjects["Dot4"].Anchors[0].Price);
-		Assert.Same(Brushes.AliceBlue, dalva.DrawObjects["Dot4"].Brush);
+		Assert.Same(Brushes.Yellow, dalva.DrawObjects["Dot4"].Brush);
 		// Lows 102, 102.5, 103 and then 102: the ray from bar 6 to bar 8 replaced the one from
 		// bar 4 to bar 6, and the lower low at bar 10 drew none.
 		Assert.Equal(new[] { (Start.AddMinutes(6), 102.25), (Start.AddMinutes(8), 102.75) }, dalva.DrawObjects["UpTrendLine"].Anchors);
@@ -93,8 +93,9 @@ public class IndicatorTests
 	{
 		DalvaVel dalva = new DalvaVel { PlayFoundationLineAlert = true, NumberOfFoundationLineRings = 2 };
 		Bars minutes = MakeBars(Start, (100, 100), (100, 100), (100, 100), (100, 100));
-		dalva.Run(0.25, MakeBars(Start.AddMinutes(4), Up, Up, Up, Down, Up, Down, Up, Down, Up, (111, 110), Up, Down), minutes);
-		Assert.Equal(Enumerable.Repeat(dalva.sFoundationLineSoundFile, 3), dalva.SoundsPlayed);
+		// Every bar is checked, reversal or not: bars 3 and 4 ring, 5 leaves the zone, 6 and 7 ring.
+		dalva.Run(0.25, MakeBars(Start.AddMinutes(4), Up, Up, Up, Up, Up, (111, 110), Up, Up, Up), minutes);
+		Assert.Equal(Enumerable.Repeat(dalva.sFoundationLineSoundFile, 4), dalva.SoundsPlayed);
 	}
 
 	[Fact]

@@ -155,7 +155,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 					BarBrushes[0] = Brushes.White;
 					// The tag carries the bar number, so each reversal keeps its own dot instead
 					// of replacing the previous one.
-					Draw.Dot(this, "Dot" + CurrentBar.ToString(), false, 0, Low[0] - 1 * TickSize, pPivotSwingHighColor);
+					Draw.Dot(this, "Dot" + CurrentBar.ToString(), false, 0, Low[0] - 1 * TickSize, pPivotSwingLowColor);
 					dTrendLineUp1 = (Low[0] - 1 * TickSize);
 					tTrendLineUp1Time = Time[0];
 					// Zero is the "no anchor yet" sentinel, so the first reversal only seeds the
@@ -171,7 +171,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 						// replaces the last one.
 						if(dTrendLineUp1 > dTrendLineUp2)
 						{
-							Draw.Ray(this, "UpTrendLine", tTrendLineUp2Time, dTrendLineUp2, tTrendLineUp1Time, dTrendLineUp1, pPivotSwingHighColor);
+							Draw.Ray(this, "UpTrendLine", tTrendLineUp2Time, dTrendLineUp2, tTrendLineUp1Time, dTrendLineUp1, pPivotSwingLowColor);
 						}
 						// The anchor always advances, so each comparison is only between
 						// consecutive up reversals.
@@ -184,7 +184,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 				if(Open[1] < Close[1] && Open[0] > Close[0])
 				{
 					BarBrushes[0] = Brushes.Yellow;
-					Draw.Dot(this, "Dot" + CurrentBar.ToString(), false, 0, High[0] + 1 * TickSize, pPivotSwingLowColor);
+					Draw.Dot(this, "Dot" + CurrentBar.ToString(), false, 0, High[0] + 1 * TickSize, pPivotSwingHighColor);
 					dTrendLineDown1 = (High[0] + 1 * TickSize);
 					tTrendLineDown1Time = Time[0];
 					if(dTrendLineDown2 == 0)
@@ -198,39 +198,39 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 						// latest ray is kept.
 						if(dTrendLineDown1 < dTrendLineDown2)
 						{
-							Draw.Ray(this, "DownTrendLine", tTrendLineDown2Time, dTrendLineDown2, tTrendLineDown1Time, dTrendLineDown1, pPivotSwingLowColor);
+							Draw.Ray(this, "DownTrendLine", tTrendLineDown2Time, dTrendLineDown2, tTrendLineDown1Time, dTrendLineDown1, pPivotSwingHighColor);
 						}
 						dTrendLineDown2 = dTrendLineDown1;
 						tTrendLineDown2Time = tTrendLineDown1Time;
 					}
-					// Distance is measured in ticks. For example, close 4000.00, line 3997.50 and
-					// tick 0.25 give 10 ticks, which is under 12, so the sound plays.
-					if (Math.Abs(Close[0] - ChangeOver[0]) / TickSize < nTicksAwayFromFoundationLine && bPlayFoundationLineAlert)
+				}
+				// Distance is measured in ticks. For example, close 4000.00, line 3997.50 and
+				// tick 0.25 give 10 ticks, which is under 12, so the sound plays.
+				if (Math.Abs(Close[0] - ChangeOver[0]) / TickSize < nTicksAwayFromFoundationLine && bPlayFoundationLineAlert)
+				{
+					// Plays at most NumberOfFoundationLineRings times while price stays inside
+					// the zone.
+					if (nRingFoundationCount < nNumberOfFoundationLineRings)
 					{
-						// Plays at most NumberOfFoundationLineRings times while price stays inside
-						// the zone.
-						if (nRingFoundationCount < nNumberOfFoundationLineRings)
-						{
-							PlaySound(sFoundationLineSoundFile);
-							nRingFoundationCount++;
-						}
+						PlaySound(sFoundationLineSoundFile);
+						nRingFoundationCount++;
 					}
-					else
+				}
+				else
+				{
+					nRingFoundationCount = 0;
+				}
+				if (Math.Abs(Close[0] - InstitutionLine[0]) / TickSize < nTicksAwayFromInstitutionLine && bPlayInstitutionLineAlert)
+				{	
+					if (nRingInstitutionCount < nNumberOfInstitutionLineRings)
 					{
-						nRingFoundationCount = 0;
+						PlaySound(sInstitutionLineSoundFile);
+						nRingInstitutionCount++;
 					}
-					if (Math.Abs(Close[0] - InstitutionLine[0]) / TickSize < nTicksAwayFromInstitutionLine && bPlayInstitutionLineAlert)
-					{	
-						if (nRingInstitutionCount < nNumberOfInstitutionLineRings)
-						{
-							PlaySound(sInstitutionLineSoundFile);
-							nRingInstitutionCount++;
-						}
-					}
-					else
-					{
-						nRingInstitutionCount = 0;
-					}
+				}
+				else
+				{
+					nRingInstitutionCount = 0;
 				}
 			}
 		}
