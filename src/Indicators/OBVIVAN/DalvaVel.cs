@@ -103,7 +103,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 				
 				// Plot order is relied on: Values[0] backs ChangeOver and Values[1] backs
 				// InstitutionLine.
-				AddPlot(new Stroke(pFoundationLineColor, DashStyleHelper.DashDot, nFoundationLineWidth), PlotStyle.Hash, "ChangeOver");
+				AddPlot(new Stroke(pFoundationLineColor, eFoundationLineStyle, nFoundationLineWidth), PlotStyle.Hash, "ChangeOver");
 				AddPlot(new Stroke(pInstitutionLineColor, eInstitutionLineStyle, nInstitutionLineWidth), PlotStyle.Line, "InstitutionLine");
 				
 				sFoundationLineSoundFile = NinjaTrader.Core.Globals.InstallDir + @"\sounds\ABC123Tradersounds\Foundation Line Alert.wav";
