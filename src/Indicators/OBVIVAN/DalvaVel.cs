@@ -42,8 +42,6 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 		/// </summary>
 		private double dEMA400 = 0;
 		private double dEMA800 = 0;
-		private double dEMA400Line = 0;
-		private double dEMA800Line = 0;
 		
 		#region  Line Control
 		private bool bShowFoundationLIne = true;
